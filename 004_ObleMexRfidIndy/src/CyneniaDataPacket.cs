@@ -140,5 +140,33 @@ namespace ObleMex.Rfid.Indy
 			return parameters ;
 
 			}
+
+		/// <summary>
+		/// A reply is for the request that carried the same command.
+		/// </summary>
+		public bool IsCommandFor ( CyneniaDataPacket request )
+			{
+			return request != null && this.Command == request.Command ;
+			}
+
+		public CyneniaDataPacket ThrowIfNotFor ( CyneniaDataPacket request )
+			{
+			if ( this.IsCommandFor ( request ) == false )
+				{
+				throw new CommandException ( "Reply is not for the command sent" ) ;
+				}
+
+			return this ;
+			}
+
+		public CyneniaDataPacket ThrowIfOptionError ( )
+			{
+			if ( this.Options != 0 )
+				{
+				throw new CommandException ( "Command failed with options " + this.Options ) ;
+				}
+
+			return this ;
+			}
 	}
 }
