@@ -8,7 +8,7 @@ namespace ObleMex.Rfid.Indy
 	/// There are at least two mechanisms to register access, one that works with receive mode and one that
 	/// appears to work while receive mode is disabled.
 	/// </summary>
-	internal class RegisterAccess : IRegisterAccess, IMacRegisterAccess, IOemRegisterAccess, IDisposable
+	public class RegisterAccess : IRegisterAccess, IMacRegisterAccess, IOemRegisterAccess, IDisposable
 	{
 		private bool disposed = false;
 		private ITransport transport;

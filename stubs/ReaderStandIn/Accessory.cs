@@ -30,7 +30,6 @@ namespace ReaderStandIn
 		private bool hostConnected;
 		private MemoryStream controlImage;
 		private MemoryStream macImage;
-		private Version pendingMacVersion;
 
 		public Accessory()
 		{
@@ -280,32 +279,24 @@ namespace ReaderStandIn
 			{
 				this.Send(RatelConvert.GetBytes((this.MacInBootloader ? "BL" : string.Empty) + this.MacSerialNumber));
 			}
-			else if (command == TransportCommand.Reset[1] || command == TransportCommand.ResetToBootloader[1])
+			else if (command == TransportCommand.Reset[1])
 			{
-				this.ResetMac(command == TransportCommand.ResetToBootloader[1]);
+				this.MacResets++;
+				this.ResetMac(false);
+			}
+			else if (command == TransportCommand.ResetToBootloader[1])
+			{
+				this.ResetMac(true);
 			}
 
 			// Abort and Cancel find nothing running to stop, and Abort's reply is what is pending.
 		}
 
-		/// <summary>
-		/// A soft reset runs the image a completed update left.
-		/// </summary>
 		private void ResetMac(bool toBootloader)
 		{
 			this.MacInBootloader = toBootloader;
 			this.macImage = null;
 			this.MacCustomerSelection = this.ReadOem(CustomerSelectionOem, CustomerSelectionWords);
-
-			if (!toBootloader)
-			{
-				this.MacResets++;
-				if (this.pendingMacVersion != null)
-				{
-					this.MacFirmwareVersion = this.pendingMacVersion;
-					this.pendingMacVersion = null;
-				}
-			}
 		}
 
 		private void AnswerRegister(byte[] frame)
@@ -423,9 +414,10 @@ namespace ReaderStandIn
 				status = (this.macImage.Length == 0) ? NonVolatileMemoryStatus.ExitNoWrites : NonVolatileMemoryStatus.ExitSuccess;
 				if (this.macImage.Length >= 4)
 				{
-					this.pendingMacVersion = RatelConvert.ToVersion(this.macImage.ToArray(), 0);
+					this.MacFirmwareVersion = RatelConvert.ToVersion(this.macImage.ToArray(), 0);
 				}
-				this.macImage = null;
+				// The MAC then restarts into the image by itself; the host only waits for it.
+				this.ResetMac(false);
 			}
 			else if (command != NonVolatileMemoryCommand.UpdateRange)
 			{

@@ -117,7 +117,7 @@ namespace ObleMex.Tests.Rfid
 		}
 
 		[Fact]
-		public void MacFirmwareIsUpdatedWithARetryAndRunsAfterReset()
+		public void MacFirmwareIsUpdatedWithARetryAndRuns()
 		{
 			// One refused block is sent again.
 			reader.RangeFaults.Enqueue(NonVolatileMemoryStatus.CrcError);
@@ -130,10 +130,8 @@ namespace ObleMex.Tests.Rfid
 				Assert.Equal(FirwareState.Bootloader, radio.RadioState);
 
 				radio.MacUpdateNonVolatileMemory(Image(new Version(2, 5, 0, 0), 600));
-				radio.MacReset();
 				radio.DetermineRadioState();
 
-				Assert.Equal(1, reader.MacResets);
 				Assert.Equal(FirwareState.Firmware, radio.RadioState);
 				Assert.Equal(new Version(2, 5, 0, 0), radio.RadioFirmwareVersion);
 			}
