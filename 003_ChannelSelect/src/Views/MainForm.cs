@@ -113,6 +113,18 @@ namespace ChannelSelect.Views
 			{
 				this.Channels = ViewModel.Channels;
 			}
+			else
+			{
+				// Mono's Binding follows only <Property>Changed events, not PropertyChanged, so the
+				// bound values are read again here.
+				foreach (Control control in new Control[] { this, this.messageLabel, this.errorMessageLabel })
+				{
+					foreach (Binding binding in control.DataBindings)
+					{
+						binding.ReadValue();
+					}
+				}
+			}
 		}
 
 		private void Channels_ItemCheck(object sender, ItemCheckEventArgs e)
