@@ -52,7 +52,7 @@ namespace CombinedFirmwareLoader.Services
             {
                 // CodeBase gives the program's own folder, so the search does not depend on the
                 // working directory.
-                var CurrentDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                var CurrentDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                 var CFFilesHere = Directory.GetFiles(CurrentDirectory, "*.cff");
                 if (CFFilesHere.Length>0) {
                     // With several .cff files, the first entry returned by Directory.GetFiles is

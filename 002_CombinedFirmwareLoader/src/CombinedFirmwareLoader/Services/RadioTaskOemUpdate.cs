@@ -7,8 +7,8 @@ using CombinedFirmwareLoader.Entities;
 namespace CombinedFirmwareLoader.Services
 {
     /// <summary>
-    /// Writes configuration registers to the reader. This runs only while the radio reports the Mac
-    /// state.
+    /// Writes configuration registers to the reader. This runs only while the radio reports the
+    /// Firmware state.
     /// </summary>
     public class RadioTaskOemUpdate : RadioTask
     {
@@ -30,7 +30,7 @@ namespace CombinedFirmwareLoader.Services
                 LogRadioState(context, radio);
 
                 // Any other state stops the update before a register is written.
-                if (radio.RadioState != FirwareState.Mac)
+                if (radio.RadioState != FirwareState.Firmware)
                 {
                     throw new DownloadException(Properties.Resources.ErrorRadioNotInExpectedState);
                 }

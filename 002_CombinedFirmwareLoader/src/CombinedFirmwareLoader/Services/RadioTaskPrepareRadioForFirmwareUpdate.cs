@@ -23,7 +23,7 @@ namespace CombinedFirmwareLoader.Services
                 RadioTask.DetermineAndLogRadioState(context, radio);
 
                 // This step checks ControlState, whereas the OEM step checks RadioState.
-                if (radio.ControlState != FirwareState.Mac)
+                if (radio.ControlState != FirwareState.Firmware)
                 {
                     throw new DownloadException(Properties.Resources.ErrorRadioNotInExpectedState);
                 }

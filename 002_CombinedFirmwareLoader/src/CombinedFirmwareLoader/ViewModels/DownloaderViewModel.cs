@@ -251,6 +251,7 @@ namespace CombinedFirmwareLoader.ViewModels
                 Message = string.Empty;
                 ErrorMessage = string.Empty;
                 IsCancelled = false;
+                this.downloaderContext.IsCancelled = false;
                 IsBusy = true;
                 PercentComplete = 0;
 

@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Xml;
 using System.Globalization;
+using ObleMex.Rfid.Indy;
 
 namespace ObleMex.Rfid.Ratel.Configuration
 {
