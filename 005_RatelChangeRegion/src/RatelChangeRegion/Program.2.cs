@@ -63,7 +63,7 @@ namespace RatelChangeRegion
 
                     try
                     {
-                        string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                        string path = System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                         path = Path.Combine(path, "Data");
                         string fileName = Path.Combine(path, "Motorola Regions.xml");
 

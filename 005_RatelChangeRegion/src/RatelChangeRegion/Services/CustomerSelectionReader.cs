@@ -2,6 +2,7 @@ namespace RatelChangeRegion.Services
 {
     using System;
     using Entities;
+    using ObleMex.Rfid.Indy;
     using ObleMex.Rfid.Ratel.Configuration;
 
     /// <summary>

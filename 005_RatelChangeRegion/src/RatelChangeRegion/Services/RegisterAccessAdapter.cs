@@ -1,6 +1,7 @@
 namespace RatelChangeRegion.Services
 {
     using System;
+    using ObleMex.Rfid.Indy;
     using ObleMex.Rfid.Ratel.Configuration;
     using ObleMex.Rfid.RatelRadio;
 
