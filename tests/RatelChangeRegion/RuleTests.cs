@@ -103,13 +103,15 @@ namespace ObleMex.Tests.RatelChangeRegion
 				new ControlBinder().Bind(command, button);
 				Assert.False(button.Enabled);
 
-				// Mono's Binding does not listen to PropertyChanged of a plain object, so the read
-				// the adapter's PropertyChanged asks for is made here.
 				can = true;
-				button.DataBindings["Enabled"].ReadValue();
+				command.CanExecute(null);
 				Assert.True(button.Enabled);
 				button.RaiseClick();
 				Assert.Equal(1, runs);
+
+				can = false;
+				command.CanExecute(null);
+				Assert.False(button.Enabled);
 			}
 		}
 	}
