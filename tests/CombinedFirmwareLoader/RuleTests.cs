@@ -14,7 +14,7 @@ namespace ObleMex.Tests.CombinedFirmwareLoader
 	using Xunit;
 
 	/// <summary>
-	/// The rules the send rests on: tasks per action, battery thresholds, progress.
+	/// The rules the send rests on: tasks per action, battery thresholds, progress, signatures as keys.
 	/// </summary>
 	public class RuleTests : ReaderFixture
 	{
@@ -90,6 +90,14 @@ namespace ObleMex.Tests.CombinedFirmwareLoader
 			}
 
 			Assert.Equal(new[] { 72, 100 }, percents);
+		}
+
+		[Fact]
+		public void SignaturesDifferingOnlyInHardwareCaseAreOneKey()
+		{
+			var signatures = new HashSet<FirmwareSignature> { ReaderSignature, new FirmwareSignature(new Version(2, 4, 3, 0), "ra00107", new Version(3, 1, 0, 0)) };
+
+			Assert.Single(signatures);
 		}
 	}
 }

@@ -2,15 +2,17 @@ namespace ObleMex.Applications {
 	using System;
 	using System.Globalization;
 	using System.Reflection;
+	using System.Runtime.CompilerServices;
 
 	public class ApplicationInformation {
 		private string name;
 		private Version version;
 		private DateTime built;
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ApplicationInformation Create() {
-			// Describes the assembly holding this class, not the calling program.
-			return Create(Assembly.GetExecutingAssembly());
+			// Describes the calling program; not inlining this method keeps the caller's frame.
+			return Create(Assembly.GetCallingAssembly());
 		}
 
 		public static ApplicationInformation Create(Assembly assmebly) {

@@ -3,6 +3,7 @@ namespace ObleMex
     using System;
     using System.Globalization;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Defines application information like product name and build
@@ -71,11 +72,12 @@ namespace ObleMex
         /// Create an ApplicationInformation for the current application
         /// </summary>
         /// <returns>Application information for the current assembly.</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static ApplicationInformation Create()
         {
-            // GetExecutingAssembly returns the assembly that holds this class, not the calling
-            // application's assembly.
-            return Create(Assembly.GetExecutingAssembly());
+            // GetCallingAssembly returns the calling application's assembly; not inlining this
+            // method keeps the caller's frame.
+            return Create(Assembly.GetCallingAssembly());
         }
 
         /// <summary>

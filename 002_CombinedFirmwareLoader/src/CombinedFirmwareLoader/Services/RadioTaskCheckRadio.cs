@@ -34,7 +34,8 @@ namespace CombinedFirmwareLoader.Services
                     context.Log.Info("Download FOOD firmware");
                     // OpenFoodFirmwareStream throws DownloadException when the image is not
                     // embedded, before anything is sent to the reader.
-                    using (var firmware = new StreamPositionContextAdapter(context, DownloadHelper.OpenFoodFirmwareStream())) {
+                    using (var food = DownloadHelper.OpenFoodFirmwareStream())
+                    using (var firmware = new StreamPositionContextAdapter(context, food)) {
                         radio.ControlDownloadFirmware(firmware.Stream);
                     }
                     radio.DetermineRadioState();

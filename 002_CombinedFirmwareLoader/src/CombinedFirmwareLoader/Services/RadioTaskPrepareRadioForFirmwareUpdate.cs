@@ -37,8 +37,9 @@ namespace CombinedFirmwareLoader.Services
                     radio.ControlResetToBootloader();
                     context.Log.Info("Download FOOD firmware");
                     // The adapter turns download progress into PercentComplete. Disposing it
-                    // detaches that reporting.
-                    using (var adapter = new StreamPositionContextAdapter(context, DownloadHelper.OpenFoodFirmwareStream()))
+                    // detaches that reporting; the image stream is disposed by its own using.
+                    using (var food = DownloadHelper.OpenFoodFirmwareStream())
+                    using (var adapter = new StreamPositionContextAdapter(context, food))
                     {
                         radio.ControlDownloadFirmware(adapter.Stream);
                     }

@@ -231,7 +231,7 @@ namespace ObleMex.Rfid.Ratel.Configuration
         public override int GetHashCode()
         {
             return this.firmwareVersion.GetHashCode()
-                ^ this.hardwareVersion.GetHashCode()
+                ^ StringComparer.OrdinalIgnoreCase.GetHashCode(this.hardwareVersion)
                 ^ this.imageVersion.GetHashCode();
         }
 
