@@ -31,6 +31,7 @@ namespace ObleMex.Tests.ChannelSelect
 
 			var empty = new FakeOem(new OemFrequencyConfiguration[0]).ReadChannels();
 			Assert.True(empty.Single().IsEmpty);
+			Assert.Equal("0.000MHz", empty.Single().Name);
 		}
 
 		[Fact]

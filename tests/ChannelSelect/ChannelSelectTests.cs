@@ -4,8 +4,11 @@ namespace ObleMex.Tests.ChannelSelect
 {
 	using System;
 	using System.Linq;
+	using System.Threading;
+	using System.Windows.Forms;
 	using ChannelSelect::ChannelSelect;
 	using ChannelSelect::ChannelSelect.Services;
+	using ChannelSelect::ChannelSelect.Views;
 	using global::ReaderStandIn;
 	using log4net.Appender;
 	using log4net.Config;
@@ -44,6 +47,23 @@ namespace ObleMex.Tests.ChannelSelect
 			Assert.Equal("Reader is not configured for ETSI.", Assert.Throws<ServiceException>(() => ChannelSelectService.Read()).Message);
 			Assert.Equal("Reader is not configured for ETSI.", Assert.Throws<ServiceException>(() => ChannelSelectService.Update(channels)).Message);
 			Assert.Equal(0, reader.MacResets);
+		}
+
+		[Fact]
+		public void WindowListsTheChannelsItReadsOnStart()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				var list = (ListView)form.Controls.Find("channelsListView", true)[0];
+				for (int i = 0; i < 100 && (list.Items.Count == 0 || form.IsBusy); i++)
+				{
+					Thread.Sleep(50);
+					Application.DoEvents();
+				}
+
+				Assert.Equal(new[] { "Channel 04 (865.700MHz)", "Channel 07 (866.300MHz)", "Channel 10 (866.900MHz)", "Channel 13 (867.500MHz)" }, list.Items.Cast<ListViewItem>().Select(x => x.Text));
+			}
 		}
 
 		[Fact]

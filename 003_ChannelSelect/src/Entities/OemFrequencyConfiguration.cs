@@ -77,8 +77,9 @@ namespace ChannelSelect.Entities
                 try
                 {
                     // Step is 24 MHz / (divider * 4). For example, 0x003C21D1 gives divider 60 and
-                    // multiplier 8657, so 100 kHz * 8657 = 865.7 MHz.
-                    return (24E6 * PllMultiplierRatio) / (PllDividerRatio * 4);
+                    // multiplier 8657, so 100 kHz * 8657 = 865.7 MHz. Decimal division throws on a
+                    // zero divider, where double division would give NaN or Infinity.
+                    return (double)((24000000m * PllMultiplierRatio) / (PllDividerRatio * 4));
                 }
                 catch (DivideByZeroException)
                 {

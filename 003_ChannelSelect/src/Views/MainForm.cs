@@ -58,7 +58,7 @@ namespace ChannelSelect.Views
 				{
 					// Empty records are not listed. Tag holds the record itself, so checking an
 					// item changes the object that Update later writes.
-					foreach (OemFrequencyConfiguration channel in ViewModel.Channels)
+					foreach (OemFrequencyConfiguration channel in value)
 					{
 						if (!channel.IsEmpty)
 						{
