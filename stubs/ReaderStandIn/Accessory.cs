@@ -74,6 +74,11 @@ namespace ReaderStandIn
 		public int UpdateCompletes { get; private set; }
 
 		/// <summary>
+		/// Reads of OEM address 0, which is how the project commits OEM changes.
+		/// </summary>
+		public int OemCommits { get; private set; }
+
+		/// <summary>
 		/// Without a settings file, default.settings beside this assembly gives the starting state.
 		/// </summary>
 		public static Accessory Start(string linkPath, string settingsFile)
@@ -372,6 +377,7 @@ namespace ReaderStandIn
 			switch (command)
 			{
 				case MacCommand.CMD_RDOEM:
+					this.OemCommits += (oemAddress == 0) ? 1 : 0;
 					this.Send(RfidPacket(RfidPacketType.RFID_PACKET_TYPE_OEMCFG_READ, oemAddress, this.ReadOem(oemAddress, 1)[0]));
 					break;
 				case MacCommand.CMD_WROEM:

@@ -59,6 +59,19 @@ namespace ObleMex.Tests.RatelChangeRegion
 		}
 
 		[Fact]
+		public void ConnectKeepsNoReaderWhoseSignatureCannotBeRead()
+		{
+			// A hardware string descriptor longer than the 16 bytes the signature holds.
+			reader.Oem[4] = 0x00520312;
+			Assert.Throws<ArgumentOutOfRangeException>(() => Service.Connection.Connect());
+			Assert.False(Service.Connection.IsConnected);
+
+			reader.Oem[4] = 0x00520310;
+			Service.Connection.Connect();
+			Assert.True(Service.Connection.IsConnected);
+		}
+
+		[Fact]
 		public void ReadFallsBackToTheBackingStoreAndThenToTheRegion()
 		{
 			Array.Clear(reader.MacCustomerSelection, 0, 8);
@@ -91,6 +104,7 @@ namespace ObleMex.Tests.RatelChangeRegion
 			Service.Connection.Connect();
 
 			Assert.Equal(resets + 1, reader.MacResets);
+			Assert.Equal(2, reader.OemCommits);
 			Assert.Equal(india.RegionIdentifier.Identifier, RatelConvert.ToGuid(Enumerable.Range(1532, 4).Select(address => reader.Oem[address]).ToArray()));
 			Assert.Equal(0x003C21DD, reader.Oem[195]);
 			Assert.Equal(0, reader.Oem[198]);

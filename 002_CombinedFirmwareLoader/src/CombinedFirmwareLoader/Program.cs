@@ -9,7 +9,7 @@ namespace CombinedFirmwareLoader
 {
     public static class Program
     {
-        [MTAThread]
+        [STAThread]
         public static void Main()
         {
             // Logging must be configured before the first logger is fetched.

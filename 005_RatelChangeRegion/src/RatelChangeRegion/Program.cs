@@ -10,7 +10,7 @@ namespace RatelChangeRegion
         /// <summary>
         /// Entry point. The main form runs its message loop on this thread until it closes.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         public static void Main()
         {
             Application.Run(new MainForm());

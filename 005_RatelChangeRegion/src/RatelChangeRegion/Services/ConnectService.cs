@@ -77,11 +77,22 @@ namespace RatelChangeRegion.Services
             // When no reader is returned, nothing changes and no event is raised.
             if (this.Reader != null)
             {
-                using (var registers = new RegisterAccessAdapter())
+                try
                 {
-                    // The signature is read before the event so handlers see the new value,
-                    // including the copy pushed into the region service.
-                    FirmwareSignature = FirmwareSignatureReader.Read(registers);
+                    using (var registers = new RegisterAccessAdapter())
+                    {
+                        // The signature is read before the event so handlers see the new value,
+                        // including the copy pushed into the region service.
+                        FirmwareSignature = FirmwareSignatureReader.Read(registers);
+                    }
+                }
+                catch
+                {
+                    // A reader whose signature cannot be read is not kept, so Connect can be tried
+                    // again.
+                    this.Reader.Dispose();
+                    this.Reader = null;
+                    throw;
                 }
                 this.OnIsConnectedChanged();
             }

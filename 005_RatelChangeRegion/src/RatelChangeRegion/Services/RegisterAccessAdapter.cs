@@ -48,7 +48,7 @@ namespace RatelChangeRegion.Services
 
         public void MacCommitOemChanges()
         {
-            this.radioContext.MacAndOem.MacReadOemData(0x05F0, 0x01);
+            this.radioContext.MacAndOem.MacCommitOemChanges();
         }
 
         public void ResetReader()

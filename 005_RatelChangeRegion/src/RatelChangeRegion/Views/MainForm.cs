@@ -117,6 +117,7 @@ namespace RatelChangeRegion.Views
 				if (result != System.Windows.Forms.DialogResult.OK)
 				{
 					Application.Exit();
+					return;
 				}
 			}
 			
@@ -174,7 +175,6 @@ namespace RatelChangeRegion.Views
 		void RefreshPortsMenuItem_Click(object sender, EventArgs e)
 		{
 			Async(this.ConnectionViewModel.EnumerateAction);
-			this.ConnectionViewModel.EnumerateAction.Execute(null);
 		}
 		
 		void DisconnectMenuItem_Click(object sender, EventArgs e)
