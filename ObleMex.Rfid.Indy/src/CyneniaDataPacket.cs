@@ -72,17 +72,17 @@ namespace ObleMex.Rfid.Indy
 			this.PacketData [ 5 ] = Convert.ToByte ( ( this.PacketData.Length - 9 ) % 256 ) ;
 			this.PacketData [ 6 ] = Convert.ToByte ( ( this.PacketData.Length - 9 ) / 256 ) ;
 
-			int control = 0 ;
+			int checksum = 0 ;
 
 			// The checksum is the sum of all bytes before it, kept modulo 65536 and stored low
 			// byte first.
 			for ( int indexer = 0 ; indexer < ( this.PacketData.Length - 2 ) ; indexer++ )
 				{
-				control += this.PacketData [ indexer ] ;
+				checksum += this.PacketData [ indexer ] ;
 				}
 
-			this.PacketData [ this.PacketData.Length - 2 ] = Convert.ToByte ( control % 256 ) ;
-			this.PacketData [ this.PacketData.Length - 1 ] = Convert.ToByte ( control / 256 % 256 ) ;
+			this.PacketData [ this.PacketData.Length - 2 ] = Convert.ToByte ( checksum % 256 ) ;
+			this.PacketData [ this.PacketData.Length - 1 ] = Convert.ToByte ( checksum / 256 % 256 ) ;
 
 			}
 

@@ -212,7 +212,7 @@ namespace ObleMex.Rfid.Indy
 	    public override string ToString ( )
 			{
 			return
-				BuilderToString ( ).ToString ( ) ;
+				BuildToString ( ).ToString ( ) ;
 			}
 		 
 			#endregion System.Object
@@ -268,7 +268,7 @@ namespace ObleMex.Rfid.Indy
 	    /// Create string representations of common data to this subclass of
 	    ///		IRadioPacket
 	    /// </summary>
-	    protected virtual StringBuilder BuilderToString ( )
+	    protected virtual StringBuilder BuildToString ( )
 			{
 			StringBuilder text =
 				new StringBuilder ( ) ;

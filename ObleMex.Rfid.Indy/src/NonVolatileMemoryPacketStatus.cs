@@ -33,7 +33,7 @@ namespace ObleMex.Rfid.Indy
 
 		public override string ToString()
 		{
-			StringBuilder output = BuilderToString();
+			StringBuilder output = BuildToString();
 			output.AppendFormat(CultureInfo.CurrentCulture, ", Re {0}, Status {1}, Error {2:X8}", RegardingCommand, Status, MacErrorCode);
 			return output.ToString();
 		}

@@ -13,7 +13,7 @@ namespace ObleMex.Rfid.Indy
 		/// Maps the bool onto the TestMode flag; false gives no flags.
 		/// </summary>
 		public NonVolatileMemoryPacketUpdateRange(uint absoluteAddress, bool testMode, byte[] data, int offset, int count)
-			: this(absoluteAddress, (testMode ? NonVolatileMemoryPacketUpdateRangeFlags.TestMode : 0), data, offset, count)
+			: this(absoluteAddress, (testMode ? NonVolatileMemoryPacketUpdateRangeFlags.TestMode : NonVolatileMemoryPacketUpdateRangeFlags.None), data, offset, count)
 		{ }
 
 		public NonVolatileMemoryPacketUpdateRange(uint absoluteAddress, NonVolatileMemoryPacketUpdateRangeFlags flags, byte[] data, int offset, int count)
@@ -49,7 +49,7 @@ namespace ObleMex.Rfid.Indy
 
 		public override string ToString()
 		{
-			StringBuilder output = BuilderToString();
+			StringBuilder output = BuildToString();
 			output.AppendFormat(CultureInfo.CurrentCulture, ", Addr {0:X8}, CRC {1:X8}, Test {2}, Pad {3}", AbsoluteAddress, Crc, IsTestMode, BytePadding);
 			return output.ToString();
 		}
@@ -86,7 +86,7 @@ namespace ObleMex.Rfid.Indy
 
 			packetData[0] = 13;
 			packetData[1] = 240;
-			packetData[2] = 0x01;		// Command low
+			packetData[2] = (byte)NonVolatileMemoryCommand.UpdateRange;		// Command low
 			packetData[3] = 0x00;		// Command high
 			packetData[4] = (byte)(packetLengthIndicator & 0xFF);
 			packetData[5] = (byte)((packetLengthIndicator >> 8) & 0xFF);

@@ -37,7 +37,7 @@ namespace ObleMex.Rfid.Indy
             String portName
             )
             :
-            this ( ( ITransport ) new FlowedTransport ( new SerialTransport ( portName ) ) )
+            this ( new FlowedTransport ( new SerialTransport ( portName ) ) )
             {
             }
 
@@ -123,7 +123,7 @@ namespace ObleMex.Rfid.Indy
 			this.RadioSerialNumber = this.Transport.EnumerateRadio ( ) ;
 
 			// Determine state
-			this.RadioState = UpdateRadioState ( this.RadioSerialNumber ) ;
+			this.RadioState = RadioStateFromSerialNumber ( this.RadioSerialNumber ) ;
 
 			// A non-empty radio serial number means the MAC answered, so registers are read
 			// through it with flow control on. A null or empty one sends the code to enumerate the
@@ -139,7 +139,7 @@ namespace ObleMex.Rfid.Indy
 
 				// Read the radio state
 				this.RadioBootloaderVersion =
-					mac.ReadInpinjBootloaderVersion ( ) ;
+					mac.ReadImpinjBootloaderVersion ( ) ;
 				this.RadioFirmwareVersion =
 					mac.ReadImpinjFirmwareVersion ( ) ;
 
@@ -231,7 +231,7 @@ namespace ObleMex.Rfid.Indy
             RegisterAccess impinjMac = new RegisterAccess(this.Transport);
 
             // MAC NV SIG1
-            int signatureTopBits = impinjMac.MacReadRegister(0);
+            int signatureTopBits = impinjMac.MacReadRegister((int)RegisterAddresses.MacFirmwareVersion);
 
             // OEM SIG2 - SIG9
             int[] signatureBottomBits = impinjMac.MacReadOemData(4, 8);
@@ -297,16 +297,12 @@ namespace ObleMex.Rfid.Indy
 		
 		public int[] MacReadOemData(int address, int count)
 			{
-			int[] result = null;
-
 			// A new RegisterAccess is created and disposed for each call.
 			using ( RegisterAccess mac =
 				new RegisterAccess ( this.Transport ) )
 				{
-                result = mac.MacReadOemData(address, count);
+                return mac.MacReadOemData(address, count);
 				}
-
-			return result;
 			}
 
         public void MacWriteOemData(int address, int[] data)
@@ -387,11 +383,11 @@ namespace ObleMex.Rfid.Indy
                 {
                 if ( disposing == true )
                     {
-                    var disposed = this.Transport as System.IDisposable ;
+                    var disposable = this.Transport as System.IDisposable ;
 
-                    if ( disposed != null )
+                    if ( disposable != null )
                         {
-                        disposed.Dispose ( ) ;
+                        disposable.Dispose ( ) ;
                         }
                     }
                 this.disposed = true ;
@@ -405,7 +401,7 @@ namespace ObleMex.Rfid.Indy
 
         #region Private Methods
 
-		private static FirwareState UpdateRadioState ( string radioSerialNumber )
+		private static FirwareState RadioStateFromSerialNumber ( string radioSerialNumber )
 			{
 			// loose case
 			if ( String.IsNullOrEmpty (  radioSerialNumber ) )
@@ -449,7 +445,7 @@ namespace ObleMex.Rfid.Indy
 /// try throws without sending UpdateComplete.
 /// </summary>
 private void UpdateMacNonVolatileMemory (
-	uint absolutionAddress,
+	uint absoluteAddress,
 	Stream binary,
 	bool testMode )
 	{
@@ -519,13 +515,13 @@ private void UpdateMacNonVolatileMemory (
 		/// Max length of update only a 4 times multiple as seen by the MACs, the divide
 		///		by 4 subtraction was just a convert from uint to bytes, the 5 (HDR) for
 		///		the Header for the packet (command version type size), moving on ...
-		uint maximunPayload = ( maxLength - 5 ) * 4 ;
+		uint maximumPayload = ( maxLength - 5 ) * 4 ;
 		
 		// The address advances by the full block size each time, even after a short block, which
 		// can only be the last one.
-		uint address = absolutionAddress ;
+		uint address = absoluteAddress ;
 
-		using ( FirmwareReader reader = new FirmwareReader ( binary, ( int ) maximunPayload ) )
+		using ( FirmwareReader reader = new FirmwareReader ( binary, ( int ) maximumPayload ) )
 			{
 			foreach ( byte [ ] block in reader )
 				{
@@ -611,7 +607,7 @@ private void UpdateMacNonVolatileMemory (
 								"(address=0x{1:X8}, length={2}, status=0x{3:X8}, error=0x{4:X8})\n",
 								"UpdateMacNonVolatileMemory",
 								address,
-								maximunPayload,
+								maximumPayload,
 								statusPacket.Status,
 								statusPacket.MacErrorCode
 								) ;
@@ -674,7 +670,7 @@ private void UpdateMacNonVolatileMemory (
 					}
 
 				// Getter better for the next run
-				address += maximunPayload;
+				address += maximumPayload;
 				}
 			} // for blocks
 		} // try nvmu state machine

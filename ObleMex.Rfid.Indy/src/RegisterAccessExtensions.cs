@@ -8,7 +8,7 @@ namespace ObleMex.Rfid.Indy
 	/// </summary>
 	public static class RegisterAccessExtensions
 	{
-		public static Version ReadInpinjBootloaderVersion(this IRegisterAccess registers)
+		public static Version ReadImpinjBootloaderVersion(this IRegisterAccess registers)
 		{
 			return ReadVersion(registers, RegisterAddresses.MacBootloaderVersion);
 		}

@@ -57,32 +57,32 @@ namespace ObleMex.Rfid.Indy
 		{
 			try
 			{
-				byte[] request = new byte[256];
+				byte[] buffer = new byte[256];
 
 				// Drains stale input in chunks of up to 256 bytes so the reply is not mixed with
 				// earlier data.
 				while (0 < transport.BytesToRead)
 				{
-					transport.ReadRadio(request, 0, Math.Min(transport.BytesToRead, request.Length));
+					transport.ReadRadio(buffer, 0, Math.Min(transport.BytesToRead, buffer.Length));
 				}
 
 				transport.WriteRadio(TransportCommand.GetSerialNumber);
 
 				// Reply header: byte 0 is the total length including these two bytes, and byte 1
 				// must be 3.
-				transport.ReadRadio(request, 0, 2);
+				transport.ReadRadio(buffer, 0, 2);
 
-				if (request[1] != 3)
+				if (buffer[1] != 3)
 				{
 					throw RfidErrorException.Build(RfidStatus.ErrorRadioNotResponding, "GetSerialNumber");
 				}
 
 				// Byte 0 cannot exceed 255, so the reply always fits the 256-byte buffer.
-				transport.ReadRadio(request, 2, request[0] - 2);
+				transport.ReadRadio(buffer, 2, buffer[0] - 2);
 
 				// UTF-16 little-endian text: a length of 18 leaves 16 bytes, which is 8 characters
 				// before Trim.
-				return System.Text.Encoding.Unicode.GetString(request, 2, request[0] - 2).Trim();
+				return System.Text.Encoding.Unicode.GetString(buffer, 2, buffer[0] - 2).Trim();
 			}
 			catch (TimeoutException te)
 			{

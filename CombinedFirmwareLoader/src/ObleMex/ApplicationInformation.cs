@@ -15,19 +15,19 @@ namespace ObleMex
         /// </summary>
         private string name;
         private Version version;
-        private DateTime built;
+        private DateTime buildTime;
 
         /// <summary>
         /// Initializes a new instance of the ApplicationInformation class.
         /// </summary>
         /// <param name="name">The application's name.</param>
         /// <param name="version">The application's version.</param>
-        /// <param name="built">The application's built.</param>
-        public ApplicationInformation(string name, Version version, DateTime built)
+        /// <param name="buildTime">The application's build time.</param>
+        public ApplicationInformation(string name, Version version, DateTime buildTime)
         {
             this.name = name;
             this.version = version;
-            this.built = built;
+            this.buildTime = buildTime;
         }
 
         /// <summary>
@@ -62,10 +62,10 @@ namespace ObleMex
         /// <summary>
         /// Gets the Product Built
         /// </summary>
-        /// <value>The application's built.</value>
+        /// <value>The application's build time.</value>
         public DateTime BuildTime
         {
-            get { return built; }
+            get { return buildTime; }
         }
 
         /// <summary>
@@ -83,17 +83,17 @@ namespace ObleMex
         /// <summary>
         /// Create an ApplicationInformation for the current application
         /// </summary>
-        /// <param name="assmebly">The assembly to retrieve information about.</param>
+        /// <param name="assembly">The assembly to retrieve information about.</param>
         /// <returns>Application information for the current assembly.</returns>
-        public static ApplicationInformation Create(Assembly assmebly)
+        public static ApplicationInformation Create(Assembly assembly)
         {
-            if (assmebly == null)
+            if (assembly == null)
             {
                 throw new ArgumentNullException("assembly");
             }
 
             // The build time is derived from the version numbers, not read from the file.
-            AssemblyName assemblyName = assmebly.GetName();
+            AssemblyName assemblyName = assembly.GetName();
             return new ApplicationInformation(
                 assemblyName.Name,
                 assemblyName.Version,

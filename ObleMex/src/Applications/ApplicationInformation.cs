@@ -7,7 +7,7 @@ namespace ObleMex.Applications {
 	public class ApplicationInformation {
 		private string name;
 		private Version version;
-		private DateTime built;
+		private DateTime buildTime;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ApplicationInformation Create() {
@@ -15,20 +15,20 @@ namespace ObleMex.Applications {
 			return Create(Assembly.GetCallingAssembly());
 		}
 
-		public static ApplicationInformation Create(Assembly assmebly) {
-			if (assmebly == null) {
+		public static ApplicationInformation Create(Assembly assembly) {
+			if (assembly == null) {
 				throw new ArgumentNullException("assembly");
 			}
 
-			AssemblyName assemblyName = assmebly.GetName();
+			AssemblyName assemblyName = assembly.GetName();
 			return new ApplicationInformation(assemblyName.Name, assemblyName.Version,
 				BuildDateTimeFromVersion(assemblyName.Version));
 		}
 
-		public ApplicationInformation(string name, Version version, DateTime built) {
+		public ApplicationInformation(string name, Version version, DateTime buildTime) {
 			this.name = name;
 			this.version = version;
-			this.built = built;
+			this.buildTime = buildTime;
 		}
 
 		public string Name {
@@ -44,7 +44,7 @@ namespace ObleMex.Applications {
 		}
 
 		public DateTime BuildTime {
-			get { return built; }
+			get { return buildTime; }
 		}
 
 		public static DateTime BuildDateTimeFromVersion(Version value) {

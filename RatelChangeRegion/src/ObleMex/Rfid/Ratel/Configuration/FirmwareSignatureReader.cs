@@ -18,7 +18,7 @@ namespace ObleMex.Rfid.Ratel.Configuration
             int[] oem = registers.MacReadOemData(4, 8);
             byte[] signature = new byte[24];
 
-            Buffer.BlockCopy(RatelConvert.GetBytes(registers.MacReadRegister(0)), 0, signature, 0, 4);
+            Buffer.BlockCopy(RatelConvert.GetBytes(registers.MacReadRegister((int)RegisterAddresses.MacFirmwareVersion)), 0, signature, 0, 4);
             Buffer.BlockCopy(RatelConvert.GetBytes(oem[7]), 0, signature, 4, 4);
             Buffer.BlockCopy(RatelConvert.GetBytes(oem), 0, signature, 8, 16);
             return FirmwareSignature.FromArray(signature);
