@@ -52,12 +52,12 @@ namespace CombinedFirmwareLoader.Services
             {
                 // CodeBase gives the program's own folder, so the search does not depend on the
                 // working directory.
-                var CurrentDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-                var CFFilesHere = Directory.GetFiles(CurrentDirectory, "*.cff");
-                if (CFFilesHere.Length>0) {
+                var programDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+                var cffFiles = Directory.GetFiles(programDirectory, "*.cff");
+                if (cffFiles.Length>0) {
                     // With several .cff files, the first entry returned by Directory.GetFiles is
                     // taken.
-                    result = CFFilesHere[0];
+                    result = cffFiles[0];
                 }
             }
             catch (IOException)

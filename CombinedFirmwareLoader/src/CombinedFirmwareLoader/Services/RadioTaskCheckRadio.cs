@@ -21,8 +21,7 @@ namespace CombinedFirmwareLoader.Services
         {
             context.Log.Info("RadioTaskCheckRadio+");
             
-            string ActualPortName = Service.Get<IPortNameProvider>().PortName;
-            using (RadioInterface radio = new RadioInterface(ActualPortName)) {
+            using (RadioInterface radio = new RadioInterface(Service.Get<IPortNameProvider>().PortName)) {
                 context.Log.Info("Determine state");
                 radio.DetermineRadioState();
                 RadioTask.LogRadioState(context, radio);

@@ -23,8 +23,7 @@ namespace CombinedFirmwareLoader.Services
             RecordFirmwareInformation(context);            
             context.Message = Properties.Resources.SubTaskConnectToReader;
             
-            string ActualPortName = Service.Get<IPortNameProvider>().PortName;
-            using (RadioInterface radio = new RadioInterface(ActualPortName)) {
+            using (RadioInterface radio = new RadioInterface(Service.Get<IPortNameProvider>().PortName)) {
                 // Get the radio state
                 radio.DetermineRadioState();
                 // Same effect as DetermineAndLogRadioState, without its extra log line.

@@ -26,8 +26,7 @@ namespace CombinedFirmwareLoader.Services
             
             context.Message = Properties.Resources.SubTaskVerifying;
 
-            string ActualPortName = Service.Get<IPortNameProvider>().PortName;
-            using (RadioInterface radio = new RadioInterface(ActualPortName)) {
+            using (RadioInterface radio = new RadioInterface(Service.Get<IPortNameProvider>().PortName)) {
                 
                 // Get the radio state
                 RadioTask.DetermineAndLogRadioState(context, radio);

@@ -34,8 +34,7 @@ namespace CombinedFirmwareLoader.Services
             
             // Each task opens its own RadioInterface on the configured port and disposes it at the
             // end, so no connection carries over between tasks.
-            string ActualPortName = Service.Get<IPortNameProvider>().PortName;
-            using (RadioInterface radio = new RadioInterface(ActualPortName)) {            
+            using (RadioInterface radio = new RadioInterface(Service.Get<IPortNameProvider>().PortName)) {            
                 // Get the signature and validate
                 bool valid = false;
                 

@@ -12,7 +12,7 @@ namespace ObleMex.Rfid.Connection
 		/// Sorts in place, highest number first. Names that do not parse count as 0. Returns the
 		/// same array.
 		/// </summary>
-		public static string[] FilterNumericDown(string[] numbers)
+		public static string[] SortNumericDescending(string[] numbers)
 		{
 			Array.Sort(numbers, delegate(string a, string b)
 			{
@@ -54,7 +54,7 @@ namespace ObleMex.Rfid.Connection
 			{
 				if (regKey != null)
 				{
-					foreach (string subKeyName in FilterNumericDown(regKey.GetSubKeyNames()))
+					foreach (string subKeyName in SortNumericDescending(regKey.GetSubKeyNames()))
 					{
 						using (RegistryKey subKey = regKey.OpenSubKey(subKeyName))
 						{

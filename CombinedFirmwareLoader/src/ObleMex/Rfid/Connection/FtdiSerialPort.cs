@@ -18,7 +18,7 @@ namespace ObleMex.Rfid.Connection
         /// Take an array of numbers in string format
         /// and sorts it in descending order.
         /// </summary>
-        public static string[] FilterNumericDown(string[] numbers)
+        public static string[] SortNumericDescending(string[] numbers)
         {
             // Sorts the array in place and returns the same array. Names that do not parse count
             // as 0 and fall after positive numbers. For example, {"2","10","x"} becomes
@@ -69,7 +69,7 @@ namespace ObleMex.Rfid.Connection
                 if (activeDevices != null)
                 {
                     // The highest-numbered active entry that matches wins.
-                    foreach (string subKeyName in FilterNumericDown(activeDevices.GetSubKeyNames()))
+                    foreach (string subKeyName in SortNumericDescending(activeDevices.GetSubKeyNames()))
                     {
                         using (RegistryKey currentSubKey = activeDevices.OpenSubKey(subKeyName))
                         {
@@ -81,10 +81,10 @@ namespace ObleMex.Rfid.Connection
                                 // Entries without a Name value are skipped.
                                 if (key != null && key.ToString().IndexOf(@"Drivers\USB\ClientDrivers\FTDI_DEVICE", StringComparison.OrdinalIgnoreCase) >= 0)
                                 {
-                                    object keyName = currentSubKey.GetValue("Name");
-                                    if (keyName != null)
+                                    object portName = currentSubKey.GetValue("Name");
+                                    if (portName != null)
                                     {
-                                        name = keyName.ToString();
+                                        name = portName.ToString();
                                         break;
                                     }
                                 }

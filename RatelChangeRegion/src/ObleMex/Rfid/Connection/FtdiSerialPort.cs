@@ -16,7 +16,7 @@ namespace ObleMex.Rfid.Connection
         /// Sorts the given array in place, highest number first, and returns the same array. Names
         /// that are not integers count as 0, so {"2","10","x"} becomes {"10","2","x"}.
         /// </summary>
-        public static string[] FilterNumericDown(string[] numbers)
+        public static string[] SortNumericDescending(string[] numbers)
         {
             Array.Sort(numbers, delegate(string a, string b)
             {
@@ -58,7 +58,7 @@ namespace ObleMex.Rfid.Connection
                 {
 
                     // String sort the "Active" subkeys names descending numerically
-                    foreach (string subKeyName in FilterNumericDown(activeDevices.GetSubKeyNames()))
+                    foreach (string subKeyName in SortNumericDescending(activeDevices.GetSubKeyNames()))
                     {
                         RegistryKey subKey = activeDevices.OpenSubKey(subKeyName);
 
