@@ -3,7 +3,7 @@ namespace ChannelSelect.Entities
 	public static class EtsiFrequency
 	{
 		/// <summary>
-		/// Values are in hertz. ByFrequnecy compares them by exact equality.
+		/// Values are in hertz. ByFrequency compares them by exact equality.
 		/// </summary>
 		public const double Channel4 = 865700000.0;
 		public const double Channel7 = 866300000.0;

@@ -38,9 +38,9 @@ namespace ChannelSelect.Entities
             get { return (ChannelInformation & 0x01) > 0; }
             set {
                 // Rewrites only bit 0, so the enabled flag in bit 1 keeps its value.
-                int oldValue = ChannelInformation & 0xfffffe;
-                if (value) { oldValue |= 0x01; }
-                ChannelInformation = oldValue;
+                int newValue = ChannelInformation & 0xfffffe;
+                if (value) { newValue |= 0x01; }
+                ChannelInformation = newValue;
             }
         }
  
@@ -48,9 +48,9 @@ namespace ChannelSelect.Entities
         {
             get { return (ChannelInformation & 0x02) > 0; }
             set {
-                int oldValue = ChannelInformation & 0xfffffd;
-                if (value) { oldValue |= 0x02; }
-                ChannelInformation = oldValue;
+                int newValue = ChannelInformation & 0xfffffd;
+                if (value) { newValue |= 0x02; }
+                ChannelInformation = newValue;
             }
         }
 
@@ -92,16 +92,16 @@ namespace ChannelSelect.Entities
         {
             get {
                 var freq = Frequency;
-                var encoding = "{0:0.000}MHz";
+                var format = "{0:0.000}MHz";
                 // Exact double match, so only frequencies that compute to exactly these values get
                 // a channel label.
-                if (MHz865_7.Equals(freq)) { encoding = "Channel 04 ({0:0.000}MHz)"; }
-                else if (MHz866_3.Equals(freq)) { encoding = "Channel 07 ({0:0.000}MHz)"; }
-                else if (MHz866_9.Equals(freq)) { encoding = "Channel 10 ({0:0.000}MHz)"; }
-                else if (MHz867_5.Equals(freq)) { encoding = "Channel 13 ({0:0.000}MHz)"; }
+                if (MHz865_7.Equals(freq)) { format = "Channel 04 ({0:0.000}MHz)"; }
+                else if (MHz866_3.Equals(freq)) { format = "Channel 07 ({0:0.000}MHz)"; }
+                else if (MHz866_9.Equals(freq)) { format = "Channel 10 ({0:0.000}MHz)"; }
+                else if (MHz867_5.Equals(freq)) { format = "Channel 13 ({0:0.000}MHz)"; }
                 
                 // Converts Hz to MHz, and the decimal separator follows the UI culture.
-                return String.Format(CultureInfo.CurrentUICulture, encoding, freq/1000000);
+                return String.Format(CultureInfo.CurrentUICulture, format, freq/1000000);
             }
         }
 

@@ -66,7 +66,7 @@ namespace ChannelSelect.Services
 		/// Matches by exact double equality. When nothing matches it returns a new (0, 0, 0) record
 		/// instead of null, so callers can read IsEnabled directly.
 		/// </summary>
-		public static OemFrequencyConfiguration ByFrequnecy
+		public static OemFrequencyConfiguration ByFrequency
 			(
 				this IEnumerable<OemFrequencyConfiguration> channels
 			,	double frequency
@@ -88,7 +88,7 @@ namespace ChannelSelect.Services
 			const int recordSizeInDwords = 3;
 			const int maxRecordCount = 10;
 
-			int address =  188;
+			int address =  OemRegisters.ChannelsFirstOemAddress;
 			int dwordCountFromOemSegment = 5 * maxRecordCount * recordSizeInDwords;
 			int dwordsReadFromOemSegment = 0;
 
@@ -158,7 +158,7 @@ namespace ChannelSelect.Services
 				buffer.Add(channel.PllDacControl);
 			}
 
-			registerAccess.MacWriteOemData(188, buffer.ToArray());
+			registerAccess.MacWriteOemData(OemRegisters.ChannelsFirstOemAddress, buffer.ToArray());
 		}
 
 		/// <summary>
@@ -169,22 +169,22 @@ namespace ChannelSelect.Services
 		{
 			int selector = 0;
 
-			if (channels.ByFrequnecy(EtsiFrequency.Channel4).IsEnabled)
+			if (channels.ByFrequency(EtsiFrequency.Channel4).IsEnabled)
 			{
 				selector |= 0x0004000000; // b0100_0000_0000_0000_0000_0000_0000;
 			}
 
-			if (channels.ByFrequnecy(EtsiFrequency.Channel7).IsEnabled)
+			if (channels.ByFrequency(EtsiFrequency.Channel7).IsEnabled)
 			{
 				selector |= 0x0000070000; // b0111_0000_0000_0000_0000;
 			}
 
-			if (channels.ByFrequnecy(EtsiFrequency.Channel10).IsEnabled)
+			if (channels.ByFrequency(EtsiFrequency.Channel10).IsEnabled)
 			{
 				selector |= 0x0000000A00; // b0000_0000_0000_1010_0000_0000;
 			}
 
-			if (channels.ByFrequnecy(EtsiFrequency.Channel13).IsEnabled)
+			if (channels.ByFrequency(EtsiFrequency.Channel13).IsEnabled)
 			{
 				selector |= 0x000000000D; // b0000_1101;
 			}
@@ -197,12 +197,12 @@ namespace ChannelSelect.Services
 		/// </summary>
 		public static int ReadSelectionIndicator(this IOemRegisterAccess registerAccess)
 		{
-			return registerAccess.MacReadOemData((2 * 739) + 1, 1)[0];
+			return registerAccess.MacReadOemData(OemRegisters.SelectionIndicatorOemAddress, 1)[0];
 		}
 
 		public static void WriteSelectionIndicator(this IOemRegisterAccess registerAccess, int value)
 		{
-			registerAccess.MacWriteOemData((2 * 739) + 1, new int[] { value });
+			registerAccess.MacWriteOemData(OemRegisters.SelectionIndicatorOemAddress, new int[] { value });
 		}
 
 		/// <summary>
@@ -211,9 +211,7 @@ namespace ChannelSelect.Services
 		/// </summary>
 		public static Guid ReadRegionIdentifier(this IOemRegisterAccess registerAccess)
 		{
-			int[] dwords = registerAccess.MacReadOemData(1532, 4);
-
-			return RatelConvert.ToGuid(dwords);
+			return RatelConvert.ToGuid(registerAccess.MacReadOemData(OemRegisters.RegionInformationAddress, 4));
 		}
 	}
 }
