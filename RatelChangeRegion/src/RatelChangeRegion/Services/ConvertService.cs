@@ -19,7 +19,7 @@ namespace RatelChangeRegion.Services
             }     
             if (regulatoryRegionIdentityProvider == null)
             {
-                throw new ArgumentNullException("regulatoryRegionIdentityProvider ");
+                throw new ArgumentNullException("regulatoryRegionIdentityProvider");
             }
             this.countryCodeProvider = countryCodeProvider;
             this.regulatoryRegionIdentityProvider = regulatoryRegionIdentityProvider;

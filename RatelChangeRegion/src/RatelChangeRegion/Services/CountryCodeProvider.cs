@@ -18,7 +18,7 @@ namespace RatelChangeRegion.Services
         {
             if (regionConfigurationProvider == null)
             {
-                throw new ArgumentNullException("regionConfiguraionProvider");
+                throw new ArgumentNullException("regionConfigurationProvider");
             }
 
             this.regionConfigurationProvider = regionConfigurationProvider;

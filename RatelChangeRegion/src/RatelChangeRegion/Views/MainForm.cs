@@ -46,9 +46,9 @@ namespace RatelChangeRegion.Views
 			// Both view models get this form so they can marshal PropertyChanged onto the UI
 			// thread, which lets the handler below touch controls directly.
 			this.ViewModel = new RegionViewModel(this);
-			this.ViewModel.PropertyChanged += ViewModel_PropertChanged;
+			this.ViewModel.PropertyChanged += ViewModel_PropertyChanged;
 			this.ConnectionViewModel = new ConnectViewModel(this);
-			this.ConnectionViewModel.PropertyChanged += ViewModel_PropertChanged;
+			this.ConnectionViewModel.PropertyChanged += ViewModel_PropertyChanged;
 			
 			this.Load += Form_Load;
 		}
@@ -215,7 +215,7 @@ namespace RatelChangeRegion.Views
 		/// Both view models share this handler. The ErrorMessage case, whose name both raise, is
 		/// told apart by sender.
 		/// </summary>
-		void ViewModel_PropertChanged(object sender, PropertyChangedEventArgs e)
+		void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			switch (e.PropertyName)
 			{
@@ -237,9 +237,7 @@ namespace RatelChangeRegion.Views
 					}
 					break;
 
-				// This is matched by literal name, so a rename in ConnectionViewModel must be
-				// mirrored here.
-				case "DeviceNames":
+				case ConnectViewModel.PropertyNameDeviceNames:
 					this.devicesComboBox.DataSource = this.ConnectionViewModel.DeviceNames;
 					break;
 
@@ -247,7 +245,7 @@ namespace RatelChangeRegion.Views
 					this.regionsComboBox.DataSource = this.ViewModel.RegionNames;
 					break;
 
-				case "SelectedDeviceName":
+				case ConnectViewModel.PropertyNameSelectedDeviceName:
 					// The comparison avoids writing a selection back into the combo box that came
 					// from it, which would raise SelectedIndexChanged again.
 					if (this.ConnectionViewModel.SelectedDeviceName != (string)this.devicesComboBox.SelectedItem)
