@@ -1,7 +1,7 @@
 // Stand-in for the reader accessory, a device that cannot be had here. It plays the control
-// microcontroller and the radio MAC on a pseudo-terminal, as shared/DESIGN.md describes them, from
-// what ObleMex.Rfid.Indy sends. An image (control firmware or MAC non-volatile memory) carries its
-// version in its first four bytes, least significant component first.
+// microcontroller and the radio MAC on a pseudo-terminal, answering what ObleMex.Rfid.Indy sends.
+// An image (control firmware or MAC non-volatile memory) carries its version in its first four
+// bytes, least significant component first.
 namespace ReaderStandIn
 {
 	using System;
