@@ -164,9 +164,7 @@ namespace RatelChangeRegion.Services
             // Saves the port index in the RFID API configuration; ConnectViewModel sets the name
             // just before calling Connect.
             CommunicationsPort port = new CommunicationsPort(deviceName, deviceName, CommunicationsPortHint.None);
-            var configuration = new RatelRfidApiConfiguration();
-            
-            configuration.WithCommPortIndex(port.DeviceIndex).Write();
+            new RatelRfidApiConfiguration().WithCommPortIndex(port.DeviceIndex).Write();
         }
     }
 }
